@@ -7,14 +7,6 @@ public enum GameState
 	NotPlaying
 }
 
-public enum MovementState
-{
-	/// <summary>
-	/// Movement phases, from stopped through waypoint walking and running to the end.
-	/// </summary>
-	Stopped, RunningAway, RunningAwayToWaypoint, WalkingAwayToWaypoint, WalkingToWaypoint, RunningToTheEnd
-}
-
 
 public enum BasicRopeTypes
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Reads one release per frame from touch or mouse, and during the Throwing state turns it into a
+/// Reads one release per frame from touch or mouse, and while the game is Playing turns it into a
 /// single lasso throw.
 /// </summary>
 public class ThrowLasso : MonoBehaviour {
@@ -48,7 +48,7 @@ public class ThrowLasso : MonoBehaviour {
         if(Input.GetMouseButtonUp(0) && touchPosition == Vector3.zero){
             touchPosition = Input.mousePosition;
         }
-        if(!throwLaco && (GameManager.gameManagerInstance.gameState == GameState.Throwing) && touchPosition != Vector3.zero){
+        if(!throwLaco && (GameManager.gameManagerInstance.gameState == GameState.Playing) && touchPosition != Vector3.zero){
             Vector3 aux = Camera.main.ScreenToViewportPoint(touchPosition);
             // Releases inside the bottom-left corner (x below 30% and y below 40% of the viewport)
             // are ignored for throwing.
