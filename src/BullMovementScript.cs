@@ -74,8 +74,8 @@ public class BullMovementScript : MonoBehaviour {
         }
 
         Random.seed = (int)(Time.realtimeSinceStartup * 234);
-        // The upper bound is exclusive, so only indices 0 to 4 can be picked.
-        listaAspas[Random.Range(0, 5)].gameObject.SetActive(true);
+        // The upper bound is exclusive, so any of the six indices 0 to 5 can be picked.
+        listaAspas[Random.Range(0, 6)].gameObject.SetActive(true);
 
         controllerRef = GetComponent<CharacterController>();
         // Always taken from the target, which replaces any value set in the inspector.

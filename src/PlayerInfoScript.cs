@@ -42,10 +42,9 @@ public class PlayerInfoScript : MonoBehaviour {
 			}
 		}
 
-		// A non-empty sufixo replaces the label text with a space followed by the localized
-		// sufixo.
+		// A non-empty sufixo follows the label text, after a space, as the localized sufixo.
 		if(!string.IsNullOrEmpty(sufixo)){
-			uiLabel.text = " " + Localization.instance.Get(sufixo);
+			uiLabel.text += " " + Localization.instance.Get(sufixo);
 		}
 	}
 }

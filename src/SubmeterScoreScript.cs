@@ -116,9 +116,9 @@ public class SubmeterScoreScript : MonoBehaviour
 			}
 		}
 		
-		// An unplaced score is appended only when fewer than nine rows were written, so nine
-		// existing rows leave it out.
-		if(!found && newRankingPosition < 10)
+		// An unplaced score is appended while fewer than ten rows were written, so it can take
+		// the tenth place.
+		if(!found && newRankingPosition <= 10)
 		{
 			newCsvRanking = AddRecordRow(newRankingPosition, newApelido, newEmail, newPontuacao, newCsvRanking);					
 		}
