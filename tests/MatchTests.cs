@@ -94,4 +94,20 @@ public class MatchTests
         Assert.Equal(0, Current.playerScore);
         Assert.Equal(1f, Current.playerScoreMultiplyer);
     }
+
+    [Fact]
+    public void BackToTheMenuThenTheArenaStartsANewGame()
+    {
+        Open(Constants.SN_CANCHA);
+        Current.Cerrada();
+        Windows.LoadMenuPrincipal();
+        Run(0.1f);
+        Assert.Equal(Constants.SN_MENU_INICIAL, Application.loadedLevelName);
+        Assert.True(Cancha == null);
+
+        Application.LoadLevel(Constants.SN_CANCHA);
+        Run(0.2f);
+        Assert.True(Shown(Windows.iniciarLacadaWindow));
+        Assert.Equal(0, Current.playerScore);
+    }
 }
