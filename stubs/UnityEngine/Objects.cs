@@ -33,7 +33,7 @@ namespace UnityEngine
             t.gameObject.kept = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)(Object)((GameObject)(Object)original).Clone();
+        public static GameObject Instantiate(GameObject original) => original.Clone();
 
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.Cast<Object>().Prepend(g)).OfType<T>().ToArray();
@@ -63,7 +63,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             active = value;
-            if (activeInHierarchy) Engine.Wake(this);
+            if (activeInHierarchy) Engine.Wake();
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
