@@ -1,13 +1,14 @@
 // The start: does Unity's part (scenes, frames, the screen) and plays as a player would, printing what happens.
 // Arguments: [nickname] [rounds to win before missing] [language]. GAME_SERVER_URL points the game at its server.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
 public static class Program
 {
-    private static readonly System.Collections.Generic.Dictionary<string, string> shown = new System.Collections.Generic.Dictionary<string, string>();
+    private static readonly Dictionary<string, string> shown = new Dictionary<string, string>();
 
     public static void Main(string[] args)
     {
