@@ -52,8 +52,7 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        internal static float unscaledTime;
-        public static float realtimeSinceStartup => unscaledTime;
+        public static float realtimeSinceStartup { get; internal set; }
     }
 
     public struct Resolution

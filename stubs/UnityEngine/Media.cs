@@ -77,13 +77,13 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>The device's sound is not here: playing is silent.</summary>
     public class AudioSource : Component
     {
         public float pitch = 1;
         public bool loop;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip) { }
     }
 
