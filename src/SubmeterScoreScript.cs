@@ -70,7 +70,7 @@ public class SubmeterScoreScript : MonoBehaviour
 	
 	/// <summary>
 	/// Rows are "position;apelido;email;pontuacao", highest first. At most ten stored rows are
-	/// read, and positions are renumbered from 1 on each rewrite.
+	/// read and at most ten written, and positions are renumbered from 1 on each rewrite.
 	/// </summary>
 	string AddNewRecord(string newApelido, string newEmail, int newPontuacao, string csvRankig)
 	{
@@ -110,7 +110,11 @@ public class SubmeterScoreScript : MonoBehaviour
 					found = true;
 				}
 				
-				newCsvRanking = AddRecordRow(newRankingPosition, apelido, email, pontuacao, newCsvRanking);					
+				// A row pushed below the tenth place by the new score is dropped.
+				if(newRankingPosition <= 10)
+				{
+					newCsvRanking = AddRecordRow(newRankingPosition, apelido, email, pontuacao, newCsvRanking);					
+				}
 				newRankingPosition++;		
 				
 			}

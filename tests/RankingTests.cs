@@ -63,6 +63,11 @@ public class RankingTests
 
         Open(Constants.SN_MENU_INICIAL, keepPrefs: true);
         Assert.Equal(new[] { "1 Bia 50", "2 Ana 30", "3 P1 29", "4 P2 28", "5 P3 27", "6 P4 26", "7 P5 25", "8 P6 24", "9 P7 23", "10 Dez 1" }, RankingRows());
+
+        Open(Constants.SN_CANCHA, keepPrefs: true);
+        OpenSubmeterWindow().SaveRanking("Novo", "", 10);
+        Open(Constants.SN_MENU_INICIAL, keepPrefs: true);
+        Assert.Equal(new[] { "1 Bia 50", "2 Ana 30", "3 P1 29", "4 P2 28", "5 P3 27", "6 P4 26", "7 P5 25", "8 P6 24", "9 P7 23", "10 Novo 10" }, RankingRows());
         Assert.Equal(Localization.instance.Get("Pontuação Local"), Text("Titulo"));
     }
 
