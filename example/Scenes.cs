@@ -117,7 +117,7 @@ public static class Scenes
         {
             Box(Obj("aspas_" + i, boi, 0, 0.9f, 1.2f), new Vector3(0.6f, 0.3f, 0.3f), Constants.TAG_NAME_CERRADA, false).gameObject.AddComponent<AspasScript>();
         }
-        Box(Obj("Pescoco", boi, 0, 0.1f, 0.6f), new Vector3(1, 0.6f, 0.6f), Constants.TAG_NAME_JULGADA, false);
+        Box(Obj("Pescoco", boi, 0, 0.35f, 0.6f), new Vector3(1, 0.6f, 0.6f), Constants.TAG_NAME_JULGADA, false);
 
         GameObject gaucho = Clips(Obj("Gaucho", null, 0, 1, -10), 0.5f, "lacar");
         ThirdPersonController rider = gaucho.AddComponent<ThirdPersonController>();

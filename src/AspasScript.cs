@@ -59,8 +59,11 @@ public class AspasScript : MonoBehaviour {
         }
         else if (score > 75) 
         {
-            if (w != lastWidth || h != lastHeight)
+            // A score coming back from the bands reapplies the screen size, as a new screen size
+            // does.
+            if (w != lastWidth || h != lastHeight || lastScore <= 75)
             {
+                lastScore = score;
                 lastWidth = w;
                 lastHeight = h;
 

@@ -180,14 +180,14 @@ public class BullMovementScript : MonoBehaviour {
                 // the rider, keeping height.
                 oldPt = new Vector3(oldPt.x * -1, oldPt.y, oldPt.z * -1);
                 var angle = Vector3.Angle(oldPt + waypoint, oldPt);
-                rotateVector = Vector3.RotateTowards(oldPt + waypoint, oldPt, angle * 0.50f, 0.0f);
+                rotateVector = Vector3.RotateTowards(oldPt + waypoint, oldPt, angle * 0.50f * Mathf.Deg2Rad, 0.0f);
                 break;
             case MovementState.RunningAwayToWaypoint:
                 Vector3 oldPt2 = targetTransformRef.position - bullTransformRef.position;
                 Vector3 waypoint2 = waypointTransformRef.position - bullTransformRef.position;
                 oldPt2 = new Vector3(oldPt2.x * -1, oldPt2.y, oldPt2.z * -1);
                 var angle2 = Vector3.Angle(waypoint2, oldPt2 + waypoint2);
-                rotateVector = Vector3.RotateTowards(waypoint2, oldPt2 + waypoint2, angle2 * 0.50f, 0.0f);
+                rotateVector = Vector3.RotateTowards(waypoint2, oldPt2 + waypoint2, angle2 * 0.50f * Mathf.Deg2Rad, 0.0f);
                 break;
             case MovementState.WalkingAwayToWaypoint:
                 rotateVector = waypointTransformRef.position - bullTransformRef.position;

@@ -30,10 +30,14 @@ public class RankingScript : MonoBehaviour
         WWW www = new WWW(Constants.SERVER_BASE_URL + Constants.SERVER_LOAD_RANKING_SCRIPT);
         yield return www;
 
-        // On a failed request the table keeps whatever rows it already had.
+        // On a failed request the table is emptied, so no local rows stand under the web heading.
         if (www.error == null)
         {
             ProcessRanking(www.text);
+        }
+        else
+        {
+            ProcessRanking(string.Empty);
         }
     }
 

@@ -34,7 +34,8 @@ public class SubmeterScoreScript : MonoBehaviour
 		// rows.
 		string csvRanking = PlayerPrefs.GetString( Constants.LOCAL_SAVE_KEY );
 		
-		csvRanking = AddNewRecord(apelido, email, pontuacao, csvRanking);
+		// The row separators ';' and '\n' become spaces, so a name or email can't split its row.
+		csvRanking = AddNewRecord(apelido.Replace(';', ' ').Replace('\n', ' '), (email ?? string.Empty).Replace(';', ' ').Replace('\n', ' '), pontuacao, csvRanking);
 		
 		PlayerPrefs.SetString( Constants.LOCAL_SAVE_KEY, csvRanking );
 	}

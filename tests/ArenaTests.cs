@@ -87,6 +87,45 @@ public class ArenaTests
         Assert.Equal(Localization.instance.Get(Constants.MSG_GAME_OVER_2), Text("MensagemGameOver"));
     }
 
+    [Fact]
+    public void TheFleeingBullTurnsHalfwayBetweenItsTwoHeadings()
+    {
+        Open(Constants.SN_CANCHA);
+        StartRound();
+        BullMovementScript bull = Find<BullMovementScript>();
+        bull.turnSpeed = 30;
+        // Rider 3 m to the side is close range: halfway from away-plus-waypoint to away. At 7 m it is
+        // normal range: halfway from the waypoint to away-plus-waypoint.
+        foreach (float side in new[] { 3f, 7f })
+        {
+            Boi.transform.position = new Vector3(0, 1, 54);
+            bull.targetTransformRef.position = new Vector3(side, 1, 54);
+            bull.waypointTransformRef.position = new Vector3(0, 1, 64);
+            Vector3 away = new Vector3(-side, 0, 0), waypoint = new Vector3(0, 0, 10);
+            Vector3 from = side < 5 ? away + waypoint : waypoint, to = side < 5 ? away : away + waypoint;
+            Host.Frame(1 / 30f);
+            Vector3 heading = Boi.transform.forward;
+            Assert.Equal(Vector3.Angle(from, to) / 2, Vector3.Angle(heading, from), 0);
+            Assert.Equal(Vector3.Angle(from, to) / 2, Vector3.Angle(heading, to), 0);
+        }
+    }
+
+    [Fact]
+    public void TheHornsComeBackToTheScreenSizeAboveSeventyFive()
+    {
+        Open(Constants.SN_CANCHA);
+        BoxCollider horns = (BoxCollider)Find<AspasScript>().collider;
+        Current.playerScore = 80;
+        Run(0.1f);
+        float screenSized = horns.size.x;
+        Current.playerScore = 70;
+        Run(0.1f);
+        Assert.Equal(0.9, horns.size.x, 3);
+        Current.playerScore = 80;
+        Run(0.1f);
+        Assert.Equal(screenSized, horns.size.x, 3);
+    }
+
     static int[] Markers(System.Func<DistanceTriggerScript, int> value) =>
         Object.FindObjectsOfType<DistanceTriggerScript>().Where(d => d.currentDistance % 100 != 0).Select(value).ToArray();
 

@@ -46,7 +46,9 @@ public static class GameServer
         {
             if (path == "ranking_send.php" && int.TryParse(context.Request.QueryString["pontuacao"], out int pontuacao))
             {
-                scores.Add((context.Request.QueryString["apelido"] ?? "", context.Request.QueryString["email"] ?? "", pontuacao));
+                // The separators ';' and '\n' become spaces, so a name or email can't split its row.
+                scores.Add(((context.Request.QueryString["apelido"] ?? "").Replace(';', ' ').Replace('\n', ' '),
+                    (context.Request.QueryString["email"] ?? "").Replace(';', ' ').Replace('\n', ' '), pontuacao));
                 body = Encoding.UTF8.GetBytes("OK");
             }
             else if (path == "ranking_csv.php")
