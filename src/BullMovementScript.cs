@@ -54,7 +54,7 @@ public class BullMovementScript : MonoBehaviour {
 
 	void Start () {
         bullTransformRef = transform;
-        StartDifficultLevelLogic();
+        StartDifficultyLevelLogic();
         Random.seed = (int)(Time.realtimeSinceStartup * 123);
 
         // The upper bound is exclusive, so textures 01 to 13 are used. Resource names need the
@@ -75,7 +75,7 @@ public class BullMovementScript : MonoBehaviour {
 
         Random.seed = (int)(Time.realtimeSinceStartup * 234);
         // The upper bound is exclusive, so any of the six indices 0 to 5 can be picked.
-        listaAspas[Random.Range(0, 6)].gameObject.SetActive(true);
+        listaAspas[Random.Range(0, 6)].SetActive(true);
 
         controllerRef = GetComponent<CharacterController>();
         // Always taken from the target, which replaces any value set in the inspector.
@@ -112,10 +112,10 @@ public class BullMovementScript : MonoBehaviour {
                 {
                     animation.CrossFade("corridaBoi Cabeca Baixa");
                     Move(MovementState.RunningToTheEnd);
-                    float gaucherDistance = Vector3.Distance(waypointTransformRef.position, targetTransformRef.position);
+                    float gauchoDistance = Vector3.Distance(waypointTransformRef.position, targetTransformRef.position);
                     // Once the bull is closer to the waypoint than the rider, the rider stops
                     // waiting for it.
-                    if (waypointDistance < gaucherDistance)
+                    if (waypointDistance < gauchoDistance)
                     {
                         gauchoControllerRef.esperaBoi = false;
                     }
@@ -163,32 +163,36 @@ public class BullMovementScript : MonoBehaviour {
     {
         Vector3 rotateVector = bullTransformRef.forward;
         Vector3 headRotateVector = new Vector3();
-        RaycastHit hitbull;
+        RaycastHit hit;
         // If anything lies within 5 units straight ahead, the bull heads for the waypoint whatever
         // the state.
-        if (Physics.Raycast(bullTransformRef.position, rotateVector, out hitbull, 5))
+        if (Physics.Raycast(bullTransformRef.position, rotateVector, out hit, 5))
         {
              headRotateVector = waypointTransformRef.position - bullTransformRef.position;
         }
         switch (state)
         {
             case MovementState.RunningAway:
+            {
                 //Pegando o invertido pra fazer a correcao de movimento
-                Vector3 oldPt = targetTransformRef.position - bullTransformRef.position;
-                Vector3 waypoint = waypointTransformRef.position - bullTransformRef.position;
+                Vector3 awayFromTarget = targetTransformRef.position - bullTransformRef.position;
+                Vector3 toWaypoint = waypointTransformRef.position - bullTransformRef.position;
                 // Negating x and z turns the vector toward the rider into one pointing away from
                 // the rider, keeping height.
-                oldPt = new Vector3(oldPt.x * -1, oldPt.y, oldPt.z * -1);
-                var angle = Vector3.Angle(oldPt + waypoint, oldPt);
-                rotateVector = Vector3.RotateTowards(oldPt + waypoint, oldPt, angle * 0.50f * Mathf.Deg2Rad, 0.0f);
+                awayFromTarget = new Vector3(awayFromTarget.x * -1, awayFromTarget.y, awayFromTarget.z * -1);
+                var angle = Vector3.Angle(awayFromTarget + toWaypoint, awayFromTarget);
+                rotateVector = Vector3.RotateTowards(awayFromTarget + toWaypoint, awayFromTarget, angle * 0.50f * Mathf.Deg2Rad, 0.0f);
                 break;
+            }
             case MovementState.RunningAwayToWaypoint:
-                Vector3 oldPt2 = targetTransformRef.position - bullTransformRef.position;
-                Vector3 waypoint2 = waypointTransformRef.position - bullTransformRef.position;
-                oldPt2 = new Vector3(oldPt2.x * -1, oldPt2.y, oldPt2.z * -1);
-                var angle2 = Vector3.Angle(waypoint2, oldPt2 + waypoint2);
-                rotateVector = Vector3.RotateTowards(waypoint2, oldPt2 + waypoint2, angle2 * 0.50f * Mathf.Deg2Rad, 0.0f);
+            {
+                Vector3 awayFromTarget = targetTransformRef.position - bullTransformRef.position;
+                Vector3 toWaypoint = waypointTransformRef.position - bullTransformRef.position;
+                awayFromTarget = new Vector3(awayFromTarget.x * -1, awayFromTarget.y, awayFromTarget.z * -1);
+                var angle = Vector3.Angle(toWaypoint, awayFromTarget + toWaypoint);
+                rotateVector = Vector3.RotateTowards(toWaypoint, awayFromTarget + toWaypoint, angle * 0.50f * Mathf.Deg2Rad, 0.0f);
                 break;
+            }
             case MovementState.WalkingAwayToWaypoint:
                 rotateVector = waypointTransformRef.position - bullTransformRef.position;
                 break;
@@ -252,32 +256,32 @@ public class BullMovementScript : MonoBehaviour {
     /// None, Stopped and any other unlisted state fall back to 1.0.
     /// </summary>
     private float GetVelocityMultByState(MovementState state) {
-        float multiplyer = 1.0f;
+        float multiplier = 1.0f;
         switch (state) {
         case MovementState.RunningAway:
-            multiplyer = 2.0f;
+            multiplier = 2.0f;
             break;
         case MovementState.RunningAwayToWaypoint:
-            multiplyer = 1.67f;
+            multiplier = 1.67f;
             break;
         case MovementState.WalkingAwayToWaypoint:
-            multiplyer = 1.33f;
+            multiplier = 1.33f;
             break;
         case MovementState.WalkingToWaypoint:
-            multiplyer = 1.00f;
+            multiplier = 1.00f;
             break;
         case MovementState.RunningToTheEnd:
-            multiplyer = 1.75f;
+            multiplier = 1.75f;
             break;
         }
-        return multiplyer;
+        return multiplier;
     }
 
     /// <summary>
     /// Keeps only the markers whose distance belongs to the score band, then links each to the
     /// next. Scores of 60 and up use every marker unchanged.
     /// </summary>
-    private void StartDifficultLevelLogic()
+    private void StartDifficultyLevelLogic()
     {
         quantidadeMarcadores = marcadoresDeDistancia.Length;
         bool usaMarcadoresCustomizados = false;
@@ -317,8 +321,7 @@ public class BullMovementScript : MonoBehaviour {
         
         if (usaMarcadoresCustomizados)
         {
-            var finalCount = quantidadeMarcadoresFinais;
-            marcadoresNovos = new GameObject[finalCount];
+            marcadoresNovos = new GameObject[quantidadeMarcadoresFinais];
             int count = 0;
             // marcadoresDeDistancia must be in distance order and hold each wanted distance
             // exactly once. Otherwise marcadoresNovos is left with null slots or overflows.
@@ -351,11 +354,11 @@ public class BullMovementScript : MonoBehaviour {
             }
 
             //After this, reorder the triggers
-            for (int i = 0; i < finalCount; i++)
+            for (int i = 0; i < quantidadeMarcadoresFinais; i++)
             {
                 DistanceTriggerScript trigger = marcadoresNovos[i].transform.GetComponent<DistanceTriggerScript>();
                 int nextDistance = 0;
-                if (i == (finalCount - 1))
+                if (i == (quantidadeMarcadoresFinais - 1))
                 {
                     // The last active marker leads on to 100.
                     nextDistance = 100;
@@ -387,6 +390,6 @@ public class BullMovementScript : MonoBehaviour {
     {
         var substringMarker = objectName.Substring(0, 2);
         int result;
-        return int.TryParse(substringMarker, out result) == true ? result : 0;
+        return int.TryParse(substringMarker, out result) ? result : 0;
     }
 }
