@@ -49,10 +49,10 @@ public class ThrowLasso : MonoBehaviour {
             touchPosition = Input.mousePosition;
         }
         if(!throwLaco && (GameManager.gameManagerInstance.gameState == GameState.Playing) && touchPosition != Vector3.zero){
-            Vector3 aux = Camera.main.ScreenToViewportPoint(touchPosition);
+            Vector3 viewportPoint = Camera.main.ScreenToViewportPoint(touchPosition);
             // Releases inside the bottom-left corner (x below 30% and y below 40% of the viewport)
             // are ignored for throwing.
-            if(aux.x >= 0.30f || aux.y >= 0.40f){
+            if(viewportPoint.x >= 0.30f || viewportPoint.y >= 0.40f){
                 Ray ray = Camera.main.ScreenPointToRay(touchPosition);
                 RaycastHit hit = GetHit(ray);
                 // A hit farther from the rope than MAX_THROW_DISTANCE counts as no throw, and the
@@ -78,9 +78,8 @@ public class ThrowLasso : MonoBehaviour {
                     }else if(hit.collider.tag.Equals(Constants.TAG_NAME_CHAO)){
                         throwLaco = true;
                         GetComponent<ThirdPersonController>().lacar();
-                        Vector3 aux_hitPoint = hit.point;
                         extendRopeScript.miss = true;
-                        extendRopeScript.targetPos = aux_hitPoint;
+                        extendRopeScript.targetPos = hit.point;
                         extendRopeScript.startThrow = true;
                         this.audio.Stop();
                     }
@@ -109,21 +108,21 @@ public class ThrowLasso : MonoBehaviour {
     /// </summary>
     private RaycastHit GetHit (Ray ray) {
         RaycastHit[] hits = Physics.RaycastAll(ray);
-        RaycastHit juldaga = new RaycastHit();
-        RaycastHit corrida = new RaycastHit();
+        RaycastHit julgada = new RaycastHit();
+        RaycastHit chao = new RaycastHit();
         foreach(RaycastHit hit in hits){
             if(hit.collider.tag.Equals(Constants.TAG_NAME_CERRADA)){
                 // Returns as soon as a CERRADA hit appears, whatever its distance along the ray.
                 return hit;
             }else if(hit.collider.tag.Equals(Constants.TAG_NAME_JULGADA)){
-                juldaga = hit;
+                julgada = hit;
             }else if(hit.collider.tag.Equals(Constants.TAG_NAME_CHAO)){
-                corrida = hit;
+                chao = hit;
             }
         }
-        if(juldaga.collider != null){
-            return juldaga;
+        if(julgada.collider != null){
+            return julgada;
         }
-        return corrida;
+        return chao;
     }
 }
