@@ -13,8 +13,8 @@ public class RankingScript : MonoBehaviour
 
     public void LoadLocalRanking()
     {
-        string csvRankig = PlayerPrefs.GetString(Constants.LOCAL_SAVE_KEY);
-        ProcessRanking(csvRankig);
+        string csvRanking = PlayerPrefs.GetString(Constants.LOCAL_SAVE_KEY);
+        ProcessRanking(csvRanking);
         TituloPontuacaoLabel.text = Localization.instance.Get("Pontuação Local");
     }
 
@@ -52,14 +52,14 @@ public class RankingScript : MonoBehaviour
         }
     }
 
-    private void ProcessRanking(string csvRankig)
+    private void ProcessRanking(string csvRanking)
     {
         // Clearing runs before the empty check, so empty or missing saved data still leaves an
         // empty table.
         CleanRankingTable();
-        if (!string.IsNullOrEmpty(csvRankig))
+        if (!string.IsNullOrEmpty(csvRanking))
         {
-            foreach (string line in csvRankig.Split('\n'))
+            foreach (string line in csvRanking.Split('\n'))
             {
                 // Each line must hold at least four ';'-separated fields, with position first,
                 // name second and score fourth; the third is never read, and a shorter line, such

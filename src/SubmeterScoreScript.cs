@@ -73,21 +73,21 @@ public class SubmeterScoreScript : MonoBehaviour
 	/// Rows are "position;apelido;email;pontuacao", highest first. At most ten stored rows are
 	/// read and at most ten written, and positions are renumbered from 1 on each rewrite.
 	/// </summary>
-	string AddNewRecord(string newApelido, string newEmail, int newPontuacao, string csvRankig)
+	string AddNewRecord(string newApelido, string newEmail, int newPontuacao, string csvRanking)
 	{
 		string newCsvRanking = string.Empty;
 		
 		int newRankingPosition = 1;
 		bool found = false;	
 		
-		if(!string.IsNullOrEmpty(csvRankig))
+		if(!string.IsNullOrEmpty(csvRanking))
 		{
-			string[] queryResult = csvRankig.Split('\n');
+			string[] rows = csvRanking.Split('\n');
 			
-			for(int i = 1; i <= queryResult.Length && i <= 10; i++)
+			for(int i = 1; i <= rows.Length && i <= 10; i++)
 			{
-				string query = queryResult[i-1];
-				string[] valuesArray = query.Split(';');
+				string row = rows[i-1];
+				string[] valuesArray = row.Split(';');
 				
 				//Apelido
 				string apelido = valuesArray[1];
@@ -131,16 +131,16 @@ public class SubmeterScoreScript : MonoBehaviour
 		return newCsvRanking;
 	}
 	
-	string AddRecordRow(int newRanking, string newApelido, string newEmail, int newPontuacao, string csvRankig)
+	string AddRecordRow(int newRanking, string newApelido, string newEmail, int newPontuacao, string csvRanking)
 	{
 		// Newline goes only between rows, so the text never ends with an empty row.
-		if(!string.IsNullOrEmpty(csvRankig))
+		if(!string.IsNullOrEmpty(csvRanking))
 		{
-			csvRankig += "\n";	
+			csvRanking += "\n";	
 		}
 		
-		csvRankig += newRanking + ";" + newApelido + ";" + newEmail + ";" + newPontuacao;
+		csvRanking += newRanking + ";" + newApelido + ";" + newEmail + ";" + newPontuacao;
 		            
-		return csvRankig;
+		return csvRanking;
 	}
 }
