@@ -39,23 +39,23 @@ public class AspasScript : MonoBehaviour {
         if (lastScore != score && score <= 25)
         {
             lastScore = score;
-            float resizeFactoreWidth = 3f;
-            float resizeFactoreHeight = resizeFactoreWidth;
-            boxCollider.size = new Vector3(colliderSize.x * resizeFactoreHeight, colliderSize.y * resizeFactoreWidth, colliderSize.z * resizeFactoreHeight);
+            float resizeFactorHeight = 3f;
+            float resizeFactorWidth = resizeFactorHeight;
+            boxCollider.size = new Vector3(colliderSize.x * resizeFactorWidth, colliderSize.y * resizeFactorHeight, colliderSize.z * resizeFactorWidth);
         }
         else if (lastScore != score && score <= 50)
         {
             lastScore = score;
-            float resizeFactoreWidth = 2f;
-            float resizeFactoreHeight = resizeFactoreWidth;
-            boxCollider.size = new Vector3(colliderSize.x * resizeFactoreHeight, colliderSize.y * resizeFactoreWidth, colliderSize.z * resizeFactoreHeight);
+            float resizeFactorHeight = 2f;
+            float resizeFactorWidth = resizeFactorHeight;
+            boxCollider.size = new Vector3(colliderSize.x * resizeFactorWidth, colliderSize.y * resizeFactorHeight, colliderSize.z * resizeFactorWidth);
         }
         else if (lastScore != score && score <= 75)
         {
             lastScore = score;
-            float resizeFactoreWidth = 1.5f;
-            float resizeFactoreHeight = resizeFactoreWidth;
-            boxCollider.size = new Vector3(colliderSize.x * resizeFactoreHeight, colliderSize.y * resizeFactoreWidth, colliderSize.z * resizeFactoreHeight);
+            float resizeFactorHeight = 1.5f;
+            float resizeFactorWidth = resizeFactorHeight;
+            boxCollider.size = new Vector3(colliderSize.x * resizeFactorWidth, colliderSize.y * resizeFactorHeight, colliderSize.z * resizeFactorWidth);
         }
         else if (score > 75) 
         {
@@ -69,29 +69,29 @@ public class AspasScript : MonoBehaviour {
 
                 // Ratios against the native size are clamped to 0.5..2. For example, a 1000x500
                 // screen gives 1000/500 = 2 and 2000/1000 = 2.
-                float resizeFactoreWidth = Constants.NATIVE_HEIGHT / h;
-                float resizeFactoreHeight = Constants.NATIVE_WIDTH / w;
+                float resizeFactorHeight = Constants.NATIVE_HEIGHT / h;
+                float resizeFactorWidth = Constants.NATIVE_WIDTH / w;
 
-                if (resizeFactoreWidth < minResize) {
-                    resizeFactoreWidth = minResize;
+                if (resizeFactorHeight < minResize) {
+                    resizeFactorHeight = minResize;
                 }
 
-                if (resizeFactoreWidth > maxResize)
+                if (resizeFactorHeight > maxResize)
                 {
-                    resizeFactoreWidth = maxResize;
+                    resizeFactorHeight = maxResize;
                 }
 
-                if (resizeFactoreHeight < minResize)
+                if (resizeFactorWidth < minResize)
                 {
-                    resizeFactoreHeight = minResize;
+                    resizeFactorWidth = minResize;
                 }
 
-                if (resizeFactoreHeight > maxResize)
+                if (resizeFactorWidth > maxResize)
                 {
-                    resizeFactoreHeight = maxResize;
+                    resizeFactorWidth = maxResize;
                 }
 
-                boxCollider.size = new Vector3(colliderSize.x * resizeFactoreHeight, colliderSize.y * resizeFactoreWidth, colliderSize.z * resizeFactoreHeight);
+                boxCollider.size = new Vector3(colliderSize.x * resizeFactorWidth, colliderSize.y * resizeFactorHeight, colliderSize.z * resizeFactorWidth);
             }
         }
     }
