@@ -40,7 +40,7 @@ public class CanchaManager : MonoBehaviour {
         scoreSent = false;
         // Looked up by name on every Setup, so each loaded scene needs an object with this name
         // carrying a CanchaButtonManager.
-        canchaButtonManagerRef = (GameObject.Find(Constants.OBJ_NAME_CANCHA_BTN_MANAGER)).GetComponent<CanchaButtonManager>();        
+        canchaButtonManagerRef = GameObject.Find(Constants.OBJ_NAME_CANCHA_BTN_MANAGER).GetComponent<CanchaButtonManager>();        
     }
 
     void Start()

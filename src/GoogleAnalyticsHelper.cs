@@ -10,7 +10,7 @@ public sealed class GoogleAnalyticsHelper : MonoBehaviour {
 
     private static string domain = string.Empty;
     private static string accountid;
-    private static System.Collections.Hashtable requestParams = new System.Collections.Hashtable();
+    private static Hashtable requestParams = new Hashtable();
 
     public static GoogleAnalyticsHelper instance;
     public void Awake()
@@ -115,14 +115,13 @@ public sealed class GoogleAnalyticsHelper : MonoBehaviour {
         WWW www = new WWW(strUri);
         if (www.error != null) {
             Debug.Log(www.error);
-        } else {
         }
     }
 
     //Get the epoch time seconds
     private static long GetEpochTime() {
-        DateTime dtn = System.DateTime.Now;
-        DateTime dte = System.Convert.ToDateTime("1/1/1970 0:00:00 AM");
+        DateTime dtn = DateTime.Now;
+        DateTime dte = Convert.ToDateTime("1/1/1970 0:00:00 AM");
         TimeSpan ts = dtn.Subtract(dte);
         // Whole seconds since 1970 by the local clock. For example, 1 day 2 h 3 min 4 s gives
         // ((26*60)+3)*60+4 = 93784.

@@ -32,7 +32,7 @@ public class PlayerInfoScript : MonoBehaviour {
 			uiLabel.text = player.playerScore.ToString();
 		}else if(playerScoreText){
 			// Builds a localized sentence: points, then the total of clean and partial catches.
-			uiLabel.text = (Localization.instance.Get("txtPt1")) + " " + player.playerScore + " " +  (Localization.instance.Get("txtPt2")) + " " + (player.cerrada + player.julgada) + " " + (Localization.instance.Get("txtPt3"));
+			uiLabel.text = Localization.instance.Get("txtPt1") + " " + player.playerScore + " " + Localization.instance.Get("txtPt2") + " " + (player.cerrada + player.julgada) + " " + Localization.instance.Get("txtPt3");
 		}else if(gameOverMessage){
 			// The game-over text depends on whether the player's lasso broke.
 			if(!player.lacoRompido){
