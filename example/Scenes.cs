@@ -36,7 +36,7 @@ public static class Scenes
     public static void BuildMenuInicial()
     {
         Console.WriteLine("[scene] " + Constants.SN_MENU_INICIAL);
-        Obj("GameManager").AddComponent<GameManager>();
+        Obj(Constants.OBJ_NAME_GAME_MANAGER).AddComponent<GameManager>();
         Obj("GoogleAnalytics").AddComponent<GoogleAnalyticsLogEvent>();
         MainMenuButtonManager menu = Obj("MainMenuButtonManager").AddComponent<MainMenuButtonManager>();
         menu.LogoGameObject = Clips(Obj("Logo"), 0.5f, "Logo_Intro", "Logo_Outro");
@@ -62,7 +62,7 @@ public static class Scenes
     public static void BuildEscolhaCavalo()
     {
         Console.WriteLine("[scene] " + Constants.SN_ESCOLHA_CAVALO);
-        Obj("GameManager").AddComponent<GameManager>();
+        Obj(Constants.OBJ_NAME_GAME_MANAGER).AddComponent<GameManager>();
         Obj("EscolhaCavaloButtonManager").AddComponent<EscolhaCavaloButtonManager>();
         foreach (string pelagem in new[] { "Tordilho", "Zaino", "Gateado" })
         {
@@ -79,7 +79,7 @@ public static class Scenes
     public static void BuildEscolhaGauderio()
     {
         Console.WriteLine("[scene] " + Constants.SN_ESCOLHA_GAUDERIO);
-        Obj("GameManager").AddComponent<GameManager>();
+        Obj(Constants.OBJ_NAME_GAME_MANAGER).AddComponent<GameManager>();
         EscolhaGauchoButtonManager buttons = Obj("EscolhaGauchoButtonManager").AddComponent<EscolhaGauchoButtonManager>();
         buttons.selectButtom = Obj("BotaoSelecionar").AddComponent<UIButton>();
     }
@@ -99,7 +99,7 @@ public static class Scenes
     public static void BuildCancha()
     {
         Console.WriteLine("[scene] " + Constants.SN_CANCHA);
-        Obj("GameManager").AddComponent<GameManager>();
+        Obj(Constants.OBJ_NAME_GAME_MANAGER).AddComponent<GameManager>();
         Obj(Constants.OBJ_NAME_CANCHA_MANAGER).AddComponent<CanchaManager>();
         CanchaButtonManager buttons = Obj(Constants.OBJ_NAME_CANCHA_BTN_MANAGER).AddComponent<CanchaButtonManager>();
 
